@@ -91,9 +91,9 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
-		public readonly Type m_Type0;
+		public readonly Type type;
 
-		public RequireComponent (Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent (Type requiredComponent) { type = requiredComponent; }
 	}
 
 	public class WaitForSeconds
@@ -258,8 +258,8 @@ namespace UnityEngine
 		private Component AddComponent (Type type)
 		{
 			foreach (RequireComponent required in type.GetCustomAttributes<RequireComponent> (true)) {
-				if (!components.Any (required.m_Type0.IsInstanceOfType)) {
-					AddComponent (required.m_Type0);
+				if (!components.Any (required.type.IsInstanceOfType)) {
+					AddComponent (required.type);
 				}
 			}
 			Component component = (Component) Activator.CreateInstance (type);
