@@ -197,8 +197,9 @@ public class Scene
 	public string Render ()
 	{
 		StringBuilder output = new StringBuilder ();
-		if (Shown () != null) {
-			Show (Shown (), output);
+		GameObject shown = Shown ();
+		if (shown != null) {
+			Show (shown, output);
 		}
 		if (audio.played.Count > 0) {
 			output.AppendLine ("♪ " + string.Join (", ", audio.played.Select (c => c.name)));
