@@ -101,7 +101,7 @@ public class Keyboard : MonoBehaviour
 
 				// Fill the empty space on the last row with positions on next rows
 				if (r == numRows - 1 && chars.Length % numColumns != 0) {
-					spreadIndex = spreadIndex + Mathf.CeilToInt ((float)((numColumns - chars.Length % numColumns) / 2));
+					spreadIndex = spreadIndex + Mathf.CeilToInt ((float)(numColumns - chars.Length % numColumns) / 2);
 				}
 
 				if (spreadIndex > buttonsToShow.Count - 1) {

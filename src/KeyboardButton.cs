@@ -81,8 +81,8 @@ public class KeyboardButton : MonoBehaviour
 		}
 
 		image.sprite = sprite;
-		// Only the text color changes here; the textColor field keeps the prefab color for Show.
-		this.text.color = textColor;
+		// The textColor field keeps the state's color, so Show restores it after Hide.
+		this.text.color = this.textColor = textColor;
 		button.interactable = interactable;
 
 		this.state = state;

@@ -26,6 +26,14 @@ public class LoadingDots : MonoBehaviour
 		animationCoroutine = StartCoroutine(AnimateDots(delay));
 	}
 
+	void OnEnable()
+	{
+		// Start runs only once, so a re-enabled object restarts the animation here.
+		if (dots != null) {
+			animationCoroutine = StartCoroutine(AnimateDots(delay));
+		}
+	}
+
 	void OnDisable()
 	{
 		StopCoroutine (animationCoroutine);
