@@ -48,7 +48,7 @@ public class LoadingDots : MonoBehaviour
 		while (true) {
 			// Dots below visibleDots get their original alpha back; the rest become fully
 			// transparent.
-			HideAllDots (index);
+			ShowDots (index);
 
 			index++;
 
@@ -59,7 +59,7 @@ public class LoadingDots : MonoBehaviour
 		}
 	}
 
-	private void HideAllDots(int visibleDots)
+	private void ShowDots(int visibleDots)
 	{
 		for (int i = 0; i < dots.Length; i++) {
 			Color color = dots [i].color;
