@@ -84,7 +84,7 @@ public class Round
 			char charToAdd = c;
 
 			if (!found) {
-				int foundSpecial = IsSpecialChar (c);
+				int foundSpecial = FindMainChar (c);
 				if (foundSpecial >= 0) {
 					found = true;
 					// Variants are tracked under their main key, so guessing that key reveals
@@ -110,7 +110,7 @@ public class Round
 	/// <summary>
 	/// Returns the main key owning c, or -1 when c is no variant of any key.
 	/// </summary>
-	private int IsSpecialChar (char c)
+	private int FindMainChar (char c)
 	{
 		foreach (KeyValuePair<char, string> entry in specialChars) {
 			string chars = entry.Value;
