@@ -36,7 +36,7 @@ public class CategoriesScreen : MenuScreen
 
 	private void CreateCategoryButton (Category category)
 	{
-		GameObject categoryButtonGO = Instantiate (categoryButtonPrefab) as GameObject;
+		GameObject categoryButtonGO = Instantiate (categoryButtonPrefab);
 
 		CategoryButton categoryButton = categoryButtonGO.GetComponent<CategoryButton> ();
 		// category.id indexes categoryButtons directly, so every id needs an entry there.

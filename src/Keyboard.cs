@@ -70,7 +70,7 @@ public class Keyboard : MonoBehaviour
 
 		for (int r = 0; r < numRows; r++) {
 
-			row = Instantiate(rowPrefab) as GameObject;
+			row = Instantiate(rowPrefab);
 			row.transform.SetParent(transform, false);
 
 			row.GetComponent<HorizontalLayoutGroup>().spacing = horizontalSpacing;
@@ -86,7 +86,7 @@ public class Keyboard : MonoBehaviour
 
 				char character = chars [charIndex];
 
-				GameObject keyGO = Instantiate (keyPrefab) as GameObject;
+				GameObject keyGO = Instantiate (keyPrefab);
 
 				KeyboardButton key = keyGO.GetComponent<KeyboardButton> ();
 				key.Initialize (character, SelectKey);
