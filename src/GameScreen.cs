@@ -34,9 +34,9 @@ public class GameScreen : MenuScreen
 	[ContextMenu("Initialize UI")]
 	private void PreInitializeUI ()
 	{
-		GameConfiguration gameConfig = FindObjectOfType<GameConfiguration> ();
+		GameConfiguration configuration = FindObjectOfType<GameConfiguration> ();
 
-		keyboard.Create (gameConfig.gameConfig.keyboardChars.ToCharArray (), gameConfig.gameConfig.keyboardColumns);
+		keyboard.Create (configuration.gameConfig.keyboardChars.ToCharArray (), configuration.gameConfig.keyboardColumns);
 	}
 
 	protected virtual void InitializeUI ()
