@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The rules and branches that the jobs rest on.
+/// The rules and branches that play rests on.
 /// </summary>
 public class RuleTests
 {
@@ -57,7 +57,7 @@ public class RuleTests
 	[Fact]
 	public void KeyboardLaysOutRowsWithSpacingAndRevealsDiagonals ()
 	{
-		JobTests.Menu ();
+		PlayTests.Menu ();
 		Keyboard keyboard = Object.FindObjectOfType<Keyboard> ();
 		keyboard.Create ("abcdefghijklmnopqrstuvwxyz".ToCharArray (), 5);
 		Assert.Equal (6, keyboard.transform.childCount);
@@ -87,7 +87,7 @@ public class RuleTests
 	[Fact]
 	public void PhraseReusesTheLettersItGaveBack ()
 	{
-		JobTests.Menu ();
+		PlayTests.Menu ();
 		Phrase phrase = Object.FindObjectOfType<Phrase> ();
 		phrase.SetPhrase ("abc".ToCharArray ());
 		Text[] first = phrase.transform.GetComponentsInChildren<Text> ();
@@ -100,7 +100,7 @@ public class RuleTests
 	[Fact]
 	public void AllCategoryHoldsThePhrasesOfEveryCategory ()
 	{
-		JobTests.Menu ();
+		PlayTests.Menu ();
 		DatabaseManager database = Game.DatabaseManager;
 		Assert.Equal (new[] { 1, 2, 3 }, database.GetCategories ().Select (category => category.id));
 		Assert.Equal (database.GetCategories ().SelectMany (database.GetPhrases), database.GetPhrases (new Category (0, "all")));

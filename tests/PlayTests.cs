@@ -11,9 +11,9 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job, played through the example's scene as a player would.
+/// The game played through the example's scene as a player would.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	public static Scene Menu ()
 	{
